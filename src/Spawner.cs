@@ -44,6 +44,7 @@ public class Spawner : MonoBehaviour
         // Requires an object tagged Player in the scene when Start runs.
         player = GameObject.FindGameObjectWithTag("Player").transform;
         currentSpawnInterval = initialSpawnInterval;
+        Enemy.speedMultiplier = 1f;
         
         StartCoroutine(SpawnLoop());
         StartCoroutine(SpawnHealthPickups());

@@ -19,7 +19,6 @@ public class JobTests
     {
         Console.SetOut(log);
         Engine.Reset();
-        Enemy.speedMultiplier = 1f;
         Program.BuildScene();
         player = GameObject.FindGameObjectWithTag("Player");
         playerCtrl = player.GetComponent<PlayerController>();
@@ -171,6 +170,11 @@ public class JobTests
             Assert.Equal(interval, (float)Get(spawner, "currentSpawnInterval"), 4);
             Assert.Equal(multiplier, Enemy.speedMultiplier, 4);
         }
+        // A reloaded scene starts over.
+        Engine.Reset();
+        Program.BuildScene();
+        Engine.Step(0.02f);
+        Assert.Equal(1f, Enemy.speedMultiplier);
     }
 
     [Fact]

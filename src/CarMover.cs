@@ -82,9 +82,7 @@ public class CarMover : MonoBehaviour
         // Respawn uses a random x within the road bounds, the starting y, and always respawnZ for
         // z.
         float randomX = Random.Range(minX, maxX);
-        float currentY = startPosition.y;
-        float newZ = respawnZ;
-        transform.position = new Vector3(randomX, currentY, newZ);
+        transform.position = new Vector3(randomX, startPosition.y, respawnZ);
         
         // Fixed-speed cars keep their current speed, including any value set by SetSpeed.
         if (randomizeSpeed)
